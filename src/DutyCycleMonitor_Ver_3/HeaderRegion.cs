@@ -1,0 +1,7 @@
+namespace Grid
+{
+	internal enum HeaderRegion
+	{
+		Title = 28
+	}
+}

@@ -1,0 +1,23 @@
+using System.Runtime.InteropServices;
+namespace VSFlex8U
+{
+	[TypeIdentifier("c115893a-a3bf-43af-b28d-69db846077f3", "VSFlex8U.GridStyleSettings")]
+	public enum GridStyleSettings
+	{
+		flexGridNone,
+		flexGridFlat,
+		flexGridInset,
+		flexGridRaised,
+		flexGridFlatHorz,
+		flexGridInsetHorz,
+		flexGridRaisedHorz,
+		flexGridSkipHorz,
+		flexGridFlatVert,
+		flexGridInsetVert,
+		flexGridRaisedVert,
+		flexGridSkipVert,
+		flexGridExplorer,
+		flexGridExcel,
+		flexGridDataGrid
+	}
+}
