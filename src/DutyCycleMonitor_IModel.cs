@@ -32,5 +32,7 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
 
               void setKernel(string registryPath, object kernel, string bstrConnetionId, int ModuleID);
 
+              ECMSERVICESAPILib.ConnectionTypesEnum ConnectionType();
+
    }
 }

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using C1.WPF.C1Chart;
 using Torlalor.INSITE.CNL.Errors;
 using Torlalor.INSITE.CNL.SpecialFeatures;
 using Torlalor.INSITE.Kernel.ECMServicesAPI;

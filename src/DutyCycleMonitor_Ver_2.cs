@@ -13,7 +13,6 @@ using Torlalor.INSITE.CNL;
 using ECMSERVICESAPILib;
 using Torlalor.INSITE.CNL.Errors;
 using Torlalor.INSITE.CNL.Help;
-using Torlalor.INSITE.MessageLogger;
 using Torlalor.INSITE.CNL.Localization;
 using Torlalor.INSITE.CNL.SpecialFeatures;
 namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
@@ -37,18 +36,7 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
 		int SetComboboxValues(List<string> itemList);
 		void updateLabelOnView(string mapTypeLabel, string GraphTitle, string monitorGridGroupBoxName);
 		void DisableUI();
-	}
-	public interface IDutyCycleMonitor_Ver_2Model
-	{
-		event EventHandler<ErrorOccurredEventArgs> ErrorOccurred;
-		event EventHandler<RunOperationEventArgs> ErrorOccurredInOperation;
-		string GetParameterRawValue(string parameterId);
-		void ExecuteOperation(out int responseCode);
-		ParameterDisplayInfo GetParameterDisplayInfo(string parameterId);
-		int ReadActiveBarIndex();
-		List<string> Read_DCM_Axis(string parameterId);
-		void setKernel(string registryPath, object kernel, string bstrConnetionId, int ModuleID);
-		ConnectionTypesEnum ConnectionType();
+		void ChangeMapTitle(string title, string mapType);
 	}
 	public interface IDutyCycleMonitor_Ver_2Presenter
 	{
@@ -72,16 +60,5 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
 		void Refresh();
 		string GetAxisName(string axis);
 		void updateLabelOnView();
-	}
-	public enum FeatureError
-	{
-		None = 0,
-		FailedToReadParameterData = 48000,
-		FailedToReadFeatureStatusEnum = 48001
-	}
-	public enum RunOperationEventError
-	{
-		StartOperationFailed = 0,
-		StopOperationFailed = 1
 	}
 }

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 using Torlalor.INSITE.CNL;
 using Torlalor.INSITE.CNL.Localization;
@@ -53,6 +54,15 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
             panel = new Panel();
             panel.SuspendLayout();
             SuspendLayout();
+            label.Location = new Point(10, 10);
+            label.Size = new Size(280, 16);
+            label.Text = "Resetting the short term map...";
+            progressBar.Location = new Point(10, 32);
+            progressBar.Size = new Size(280, 20);
+            panel.Location = new Point(0, 0);
+            panel.Size = new Size(300, 64);
+            ClientSize = new Size(300, 64);
+            Text = "Duty Cycle Monitor";
             panel.Controls.Add(label);
             panel.Controls.Add(progressBar);
             Controls.Add(panel);

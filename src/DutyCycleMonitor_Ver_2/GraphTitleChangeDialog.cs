@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 using Torlalor.INSITE.CNL.Localization;
 
@@ -63,6 +64,24 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
             groupBox = new GroupBox();
             groupBox.SuspendLayout();
             SuspendLayout();
+            okButton.Location = new Point(136, 92);
+            okButton.Size = new Size(75, 23);
+            okButton.Text = "OK";
+            cancelButton.Location = new Point(217, 92);
+            cancelButton.Size = new Size(75, 23);
+            cancelButton.Text = "Cancel";
+            label.Location = new Point(10, 24);
+            label.Size = new Size(260, 16);
+            label.Text = "New graph title:";
+            textBox.Location = new Point(10, 44);
+            textBox.Size = new Size(260, 20);
+            groupBox.Location = new Point(12, 8);
+            groupBox.Size = new Size(280, 76);
+            groupBox.Text = "Graph Title";
+            AcceptButton = okButton;
+            CancelButton = cancelButton;
+            ClientSize = new Size(304, 124);
+            Text = "Change Graph Title";
             okButton.Click += new EventHandler(OkButton_Click);
             cancelButton.Click += new EventHandler(CancelButton_Click);
             groupBox.Controls.Add(label);
