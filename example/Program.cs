@@ -22,20 +22,14 @@ namespace DutyCycleMonitorHost
         public static void Main(string[] args)
         {
             var kernel = new SimulatedKernel(args[0]);
-            var model = new DutyCycleMonitor_Ver_2Model();
-            kernel.LoadFeature(model, RegistryPath);
-            var view = new DutyCycleMonitor_Ver_2View { Dock = DockStyle.Fill };
-            var statusLine = new StatusLine();
-            view.Init(RegistryPath, statusLine, kernel);
-            view.SetFeatureModel(model);
+            var statusLine = new StatusLine { Dock = DockStyle.Bottom, Height = 24 };
+            var view = LoadPage(kernel, statusLine);
             if (args.Contains("--text"))
             {
                 Console.Write(view.PopulateDataForTextPrint(kernel, ConnectionId, ModuleId));
                 return;
             }
 
-            view.setKernel(kernel, ConnectionId, ModuleId);
-            view.LoadUIPage();
             var window = new Form { Text = "INSITE - " + kernel.KernelName, ClientSize = new Size(view.Width, view.Height + 24) };
             window.Controls.Add(view);
             window.Controls.Add(statusLine);
@@ -44,17 +38,25 @@ namespace DutyCycleMonitorHost
         }
 
         /// <summary>
+        /// Makes INSITE's calls, in its order, that load the page on the kernel.
+        /// </summary>
+        public static DutyCycleMonitor_Ver_2View LoadPage(SimulatedKernel kernel, IErrorDisplay errorDisplay)
+        {
+            var model = new DutyCycleMonitor_Ver_2Model();
+            kernel.LoadFeature(model, RegistryPath);
+            var view = new DutyCycleMonitor_Ver_2View { Dock = DockStyle.Fill };
+            view.Init(RegistryPath, errorDisplay, kernel);
+            view.SetFeatureModel(model);
+            view.setKernel(kernel, ConnectionId, ModuleId);
+            view.LoadUIPage();
+            return view;
+        }
+
+        /// <summary>
         /// The window's status line: shows the page's errors.
         /// </summary>
         private class StatusLine : Label, IErrorDisplay
         {
-            public StatusLine()
-            {
-                Dock = DockStyle.Bottom;
-                Height = 24;
-                ForeColor = Color.DarkRed;
-            }
-
             public void ShowError(FeatureError error)
             {
                 Text = error.Message;

@@ -116,9 +116,6 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
             _view.updateLabelOnView(GetText("MapTypeLabel"), GetText(MapTypes[_mapIndex] + "Title"), GetText("MonitorGroupBox"));
         }
 
-        /// <summary>
-        /// The name of the X or Y axis of the map.
-        /// </summary>
         public string GetAxisName(string axis)
         {
             return GetText(axis + "AxisName");
@@ -138,9 +135,6 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
             });
         }
 
-        /// <summary>
-        /// Only the short-term map of a real engine can be reset.
-        /// </summary>
         public bool isResetAllowed()
         {
             return _mapIndex == ShortTermMapIndex && !_model.IsSimulatorConnection();
@@ -202,11 +196,9 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
                 ReportTitle = GetText("Title"),
                 ReportHeader = GetText("MonitorGroupBox"),
                 ReportFooter = string.Format(GetText("PrintFooter"), DateTime.Now),
-                FontName = "Arial",
-                PrintFontSize = 10,
+                PrintFont = new Font("Arial", 10),
                 PrintMargins = new Margins(60, 60, 60, 60)
             };
-            settings.PrintFont = new Font(settings.FontName, settings.PrintFontSize);
             var document = offlineGrid.PrintParameters.PrintDocument;
             document.DocumentName = settings.DocumentName;
             document.DefaultPageSettings.Margins = settings.PrintMargins;

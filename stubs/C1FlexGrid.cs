@@ -1,5 +1,4 @@
-// Stand-in for ComponentOne's C1FlexGrid (C1.Win.C1FlexGrid), which can't be had: a plain grid of text cells
-// that paints itself, sizes its columns to their text and prints under a header and over a footer.
+// Stand-in for ComponentOne's C1FlexGrid, which can't be had: a plain grid of text cells that paints and prints itself.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -19,16 +18,14 @@ namespace C1.Win.C1FlexGrid
 
         public C1FlexGrid()
         {
-            Rows = new GridAxis(this);
-            Cols = new GridAxis(this);
             PrintParameters = new PrintParameters(this);
             BackColor = SystemColors.Window;
             DoubleBuffered = true;
         }
 
-        public GridAxis Rows { get; }
+        public GridAxis Rows { get; } = new GridAxis();
 
-        public GridAxis Cols { get; }
+        public GridAxis Cols { get; } = new GridAxis();
 
         public PrintParameters PrintParameters { get; }
 
@@ -36,13 +33,11 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                CheckCell(row, col);
                 _cells.TryGetValue(new Point(col, row), out var value);
                 return value;
             }
             set
             {
-                CheckCell(row, col);
                 _cells[new Point(col, row)] = value;
                 Invalidate();
             }
@@ -57,16 +52,6 @@ namespace C1.Win.C1FlexGrid
             {
                 _columnWidths[col] = Enumerable.Range(0, Rows.Count).Select(row => TextRenderer.MeasureText(Convert.ToString(this[row, col]), Font).Width + 8).DefaultIfEmpty(0).Max();
             }
-        }
-
-        internal void TrimCells()
-        {
-            foreach (var cell in _cells.Keys.Where(c => c.Y >= Rows.Count || c.X >= Cols.Count).ToList())
-            {
-                _cells.Remove(cell);
-            }
-
-            Invalidate();
         }
 
         internal void PrintPage(PrintPageEventArgs e)
@@ -106,48 +91,15 @@ namespace C1.Win.C1FlexGrid
                 }
             }
         }
-
-        private void CheckCell(int row, int col)
-        {
-            if (row < 0 || row >= Rows.Count || col < 0 || col >= Cols.Count)
-            {
-                throw new IndexOutOfRangeException("No cell " + row + ", " + col + " in a grid of " + Rows.Count + " x " + Cols.Count + ".");
-            }
-        }
     }
 
-    /// <summary>
-    /// The rows or the columns of a grid.
-    /// </summary>
     public class GridAxis
     {
-        private readonly C1FlexGrid _grid;
-        private int _count;
-
-        internal GridAxis(C1FlexGrid grid)
-        {
-            _grid = grid;
-        }
-
-        public int Count
-        {
-            get
-            {
-                return _count;
-            }
-            set
-            {
-                _count = value;
-                _grid.TrimCells();
-            }
-        }
+        public int Count { get; set; }
 
         public int Fixed { get; set; }
     }
 
-    /// <summary>
-    /// How the grid prints: its document, header and footer.
-    /// </summary>
     public class PrintParameters
     {
         internal PrintParameters(C1FlexGrid grid)

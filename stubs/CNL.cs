@@ -30,9 +30,6 @@ namespace Torlalor.INSITE.CNL.Errors
             Message = message;
         }
 
-        /// <summary>
-        /// The text shown to the user.
-        /// </summary>
         public string Message { get; }
     }
 
@@ -47,9 +44,6 @@ namespace Torlalor.INSITE.CNL.Errors
 
 namespace Torlalor.INSITE.CNL.Localization
 {
-    /// <summary>
-    /// Provides a feature's localized strings.
-    /// </summary>
     public interface ILocalizedStringProvider
     {
     }
@@ -59,9 +53,6 @@ namespace Torlalor.INSITE.CNL.Localization
     /// </summary>
     public static class FeatureLocalization
     {
-        /// <summary>
-        /// The provider of the host's current language.
-        /// </summary>
         public static ILocalizedStringProvider DefaultStringProvider { get; } = new StringProvider();
 
         private class StringProvider : ILocalizedStringProvider
@@ -77,9 +68,6 @@ namespace Torlalor.INSITE.CNL.Help
     /// </summary>
     public static class HelpViewer
     {
-        /// <summary>
-        /// Shows a help topic.
-        /// </summary>
         public static void ShowTopic(IWin32Window owner, string topic)
         {
             MessageBox.Show(owner, topic, "INSITE Help");

@@ -1,8 +1,6 @@
-// Stand-in for the INSITE kernel (Torlalor.INSITE.Kernel.ECMServicesAPI): its interfaces, and SimulatedKernel,
-// a simulated ECM loaded from a plain data file of lines "kind|field|...":
-//   kernel|name   connection|Datalink or Simulator   trace|running or stopped   treefile|path
-//   registry|name|value   filter|name|parameter ids it resets, comma-separated
-//   parameter|id|description|units|value|writable (true or false)
+// Stand-in for the INSITE kernel (Torlalor.INSITE.Kernel.ECMServicesAPI): its interfaces, and SimulatedKernel, a simulated
+// ECM read from a data file of lines: kernel|name, connection|Datalink or Simulator, trace|running or stopped, treefile|path,
+// registry|name|value, filter|name|ids it resets, parameter|id|description|units|value|writable.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -21,9 +19,7 @@ namespace Torlalor.INSITE.Kernel.ECMServicesAPI
         string KernelName { get; }
 
         IECUDataService ECUDataService();
-
         IECUData ECU();
-
         ITraceHandle TraceHandle();
     }
 
@@ -39,11 +35,8 @@ namespace Torlalor.INSITE.Kernel.ECMServicesAPI
     public interface ITraceHandle
     {
         bool TraceActive();
-
         bool TraceNotRunning();
-
         int MainFormHandle();
-
         Stream OpenTreeFile();
     }
 
@@ -91,8 +84,6 @@ namespace Torlalor.INSITE.Kernel.ECMServicesAPI
                     case "parameter":
                         _parameters[fields[1]] = new EcmParameter { Description = fields[2], Units = fields[3], Value = fields[4], Writable = bool.Parse(fields[5]) };
                         break;
-                    default:
-                        throw new FormatException("Unknown line in " + dataFile + ": " + line);
                 }
             }
         }
@@ -125,7 +116,7 @@ namespace Torlalor.INSITE.Kernel.ECMServicesAPI
         /// </summary>
         public void LoadFeature(ECMPropertyPageHelper feature, string registryPath)
         {
-            feature.Load(registryPath, _validationAPI, _computationalAPI, new ECMToolbox(new ConnectionInterface(_connectionType)));
+            feature.Load(registryPath, _validationAPI, _computationalAPI, new ECMToolbox { ConnectionInterface = new ConnectionInterface { Type = _connectionType } });
         }
 
         internal EcmParameter Find(string parameterId)
@@ -180,22 +171,18 @@ namespace Torlalor.INSITE.Kernel.ECMServicesAPI
         }
 
         /// <summary>
-        /// Reads the tree file; once written to, it replaces the file whole when closed.
+        /// The tree file; the first write empties it, so that what is written replaces it whole.
         /// </summary>
-        private class TreeFileStream : MemoryStream
+        private class TreeFileStream : FileStream
         {
-            private readonly string _path;
             private bool _written;
 
             public TreeFileStream(string path)
+                : base(path, FileMode.Open)
             {
-                _path = path;
-                var contents = File.ReadAllBytes(path);
-                base.Write(contents, 0, contents.Length);
-                Position = 0;
             }
 
-            public override void Write(byte[] buffer, int offset, int count)
+            public override void Write(byte[] array, int offset, int count)
             {
                 if (!_written)
                 {
@@ -203,17 +190,7 @@ namespace Torlalor.INSITE.Kernel.ECMServicesAPI
                     _written = true;
                 }
 
-                base.Write(buffer, offset, count);
-            }
-
-            protected override void Dispose(bool disposing)
-            {
-                if (disposing && _written)
-                {
-                    File.WriteAllBytes(_path, ToArray());
-                }
-
-                base.Dispose(disposing);
+                base.Write(array, offset, count);
             }
         }
     }

@@ -15,18 +15,12 @@ namespace Torlalor.INSITE.CNL.SpecialFeatures
         StopOperationFailed = 1
     }
 
-    /// <summary>
-    /// The features a page supports.
-    /// </summary>
     [Flags]
     public enum Features
     {
         All = -1
     }
 
-    /// <summary>
-    /// Raises the validation errors of the kernel.
-    /// </summary>
     public class ValidationAPI
     {
         public event Action<FeatureError> FeatureReceivesValidationError;
@@ -34,9 +28,6 @@ namespace Torlalor.INSITE.CNL.SpecialFeatures
         internal void Raise(FeatureError error) => FeatureReceivesValidationError?.Invoke(error);
     }
 
-    /// <summary>
-    /// Raises the errors of the kernel's computational operations.
-    /// </summary>
     public class ComputationalAPI
     {
         public event Action<RunOperationEventError> RunOperationEvent;
@@ -44,30 +35,14 @@ namespace Torlalor.INSITE.CNL.SpecialFeatures
         internal void Raise(RunOperationEventError error) => RunOperationEvent?.Invoke(error);
     }
 
-    /// <summary>
-    /// The link to the ECM.
-    /// </summary>
     public class ConnectionInterface
     {
-        public ConnectionInterface(ConnectionTypeConstants type)
-        {
-            Type = type;
-        }
-
-        public ConnectionTypeConstants Type { get; }
+        public ConnectionTypeConstants Type { get; set; }
     }
 
-    /// <summary>
-    /// The host's tools handed to a feature.
-    /// </summary>
     public class ECMToolbox
     {
-        public ECMToolbox(ConnectionInterface connectionInterface)
-        {
-            ConnectionInterface = connectionInterface;
-        }
-
-        public ConnectionInterface ConnectionInterface { get; }
+        public ConnectionInterface ConnectionInterface { get; set; }
     }
 
     /// <summary>
@@ -96,20 +71,11 @@ namespace Torlalor.INSITE.CNL.SpecialFeatures
         }
     }
 
-    /// <summary>
-    /// A button of the computational menu: the filter it runs.
-    /// </summary>
     public class ComputationalButton
     {
-        public ComputationalButton(string name, string filterName)
-        {
-            Name = name;
-            FilterName = filterName;
-        }
+        public string Name { get; set; }
 
-        public string Name { get; }
-
-        public string FilterName { get; }
+        public string FilterName { get; set; }
     }
 
     /// <summary>
@@ -117,25 +83,13 @@ namespace Torlalor.INSITE.CNL.SpecialFeatures
     /// </summary>
     public static class DataSharingUtility
     {
-        public static bool ReadWritable(IECUData ecu, IECUDataService dataService, string parameterId)
-        {
-            return Kernel(dataService).Find(parameterId)?.Writable ?? false;
-        }
+        public static bool ReadWritable(IECUData ecu, IECUDataService dataService, string parameterId) => Kernel(dataService).Find(parameterId)?.Writable ?? false;
 
-        public static string ReadParameterDescription(IECUData ecu, IECUDataService dataService, string parameterId)
-        {
-            return Kernel(dataService).Find(parameterId)?.Description ?? string.Empty;
-        }
+        public static string ReadParameterDescription(IECUData ecu, IECUDataService dataService, string parameterId) => Kernel(dataService).Find(parameterId)?.Description ?? string.Empty;
 
-        public static string ReadEditUnits(IECUData ecu, IECUDataService dataService, string parameterDescription)
-        {
-            return Kernel(dataService).FindByDescription(parameterDescription)?.Units ?? string.Empty;
-        }
+        public static string ReadEditUnits(IECUData ecu, IECUDataService dataService, string parameterDescription) => Kernel(dataService).FindByDescription(parameterDescription)?.Units ?? string.Empty;
 
-        public static string ReadDisplayUnits(IECUData ecu, IECUDataService dataService, string parameterId)
-        {
-            return Kernel(dataService).Find(parameterId)?.Units ?? string.Empty;
-        }
+        public static string ReadDisplayUnits(IECUData ecu, IECUDataService dataService, string parameterId) => Kernel(dataService).Find(parameterId)?.Units ?? string.Empty;
 
         /// <summary>
         /// Reads a value: the stored text, or formatted as a number with two decimals.

@@ -16,14 +16,8 @@ namespace Util_KFTStatusAndMonitorTool
     {
         private const string ConfigurationFile = "InSite_ComputationalMenu.cfg";
 
-        /// <summary>
-        /// The dynamic button being run.
-        /// </summary>
         public ComputationalButton ConfigButtonToBeAdded { get; set; }
 
-        /// <summary>
-        /// Whether the working folder holds the computational menu.
-        /// </summary>
         public static bool IsConfigurationFileExist() => File.Exists(ConfigurationFile);
 
         public List<ComputationalButton> LoadComputationalButtonConfiguration(string kernelName, string configurationFile, bool mainProgram)
@@ -37,7 +31,7 @@ namespace Util_KFTStatusAndMonitorTool
                     throw new FormatException("Malformed computational button in " + configurationFile + ": " + line);
                 }
 
-                buttons.Add(new ComputationalButton(fields[0].Trim(), fields[1].Trim()));
+                buttons.Add(new ComputationalButton { Name = fields[0].Trim(), FilterName = fields[1].Trim() });
             }
 
             return buttons;

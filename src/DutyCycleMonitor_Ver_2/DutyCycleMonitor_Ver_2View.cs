@@ -54,8 +54,6 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
             _presenter = new DutyCycleMonitor_Ver_2Presenter(this);
         }
 
-        #region INSITE property page calls
-
         /// <summary>
         /// Hands the page its registry path, the host's error display and the kernel.
         /// </summary>
@@ -103,10 +101,6 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
         {
             return _presenter.PopulateDataForTextPrint(pKernel, bstrConnetionId, ModuleID);
         }
-
-        #endregion
-
-        #region IDutyCycleMonitor_Ver_2View Members
 
         public void DrawDCMGraphOnView(List<string> xAxis, List<string> yAxis, List<string> zAxis)
         {
@@ -205,8 +199,6 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
                 updateGraphTitle(_graphTitle);
             }
         }
-
-        #endregion
 
         private void SetMonitorGridCell(int row, int column, string text)
         {
@@ -315,36 +307,38 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
 
         private void InitializeComponent()
         {
-            pictureBox = new PictureBox { Location = new Point(12, 12), Size = new Size(48, 48), Image = Resources.adv_ecm_, SizeMode = PictureBoxSizeMode.Zoom };
-            titleLabel = new Label { Location = new Point(70, 12), Size = new Size(600, 26), Font = new Font(Font.FontFamily, 14F, FontStyle.Bold) };
-            subtitleLabel = new Label { Location = new Point(70, 40), Size = new Size(600, 20) };
-            mapTypeLabel = new Label { Location = new Point(12, 78), Size = new Size(90, 20) };
-            mapTypeComboBox = new ComboBox { Name = "mapTypeComboBox", Location = new Point(105, 75), Size = new Size(200, 21), DropDownStyle = ComboBoxStyle.DropDownList };
-            graphTitleLabel = new Label { Name = "graphTitleLabel", Location = new Point(12, 108), Size = new Size(500, 20), TextAlign = ContentAlignment.MiddleCenter, Font = new Font(Font, FontStyle.Bold) };
-            graphPanel = new Panel { Location = new Point(12, 130), Size = new Size(500, 300), BackColor = Color.White, BorderStyle = BorderStyle.FixedSingle };
-            monitorGroupBox = new GroupBox { Location = new Point(524, 75), Size = new Size(300, 355) };
-            monitorGrid = new C1FlexGrid { Name = "monitorGrid", Dock = DockStyle.Fill };
+            pictureBox = new PictureBox { Bounds = new Rectangle(12, 12, 48, 48), Image = Resources.adv_ecm_, SizeMode = PictureBoxSizeMode.Zoom };
+            titleLabel = new Label { Bounds = new Rectangle(70, 12, 600, 26), Font = new Font(Font.FontFamily, 14F, FontStyle.Bold) };
+            subtitleLabel = new Label { Bounds = new Rectangle(70, 40, 600, 20) };
+            mapTypeLabel = new Label { Bounds = new Rectangle(12, 78, 90, 20) };
+            mapTypeComboBox = new ComboBox { Bounds = new Rectangle(105, 75, 200, 21), DropDownStyle = ComboBoxStyle.DropDownList };
+            graphTitleLabel = new Label { Bounds = new Rectangle(12, 108, 500, 20), TextAlign = ContentAlignment.MiddleCenter, Font = new Font(Font, FontStyle.Bold) };
+            graphPanel = new Panel { Bounds = new Rectangle(12, 130, 500, 300), BackColor = Color.White, BorderStyle = BorderStyle.FixedSingle };
+            monitorGroupBox = new GroupBox { Bounds = new Rectangle(524, 75, 300, 355) };
+            monitorGrid = new C1FlexGrid { Dock = DockStyle.Fill };
             monitorGrid.Rows.Count = 1;
             monitorGrid.Rows.Fixed = 1;
             monitorGrid.Cols.Count = 3;
-            helpButton = new Button { Location = new Point(12, 445), Size = new Size(125, 26) };
-            changeGraphTitleButton = new Button { Location = new Point(149, 445), Size = new Size(125, 26) };
-            exportButton = new Button { Location = new Point(286, 445), Size = new Size(125, 26) };
-            printButton = new Button { Location = new Point(423, 445), Size = new Size(125, 26) };
-            resetButton = new Button { Name = "resetButton", Location = new Point(560, 445), Size = new Size(125, 26), Enabled = false };
-            refreshButton = new Button { Name = "refreshButton", Location = new Point(697, 445), Size = new Size(125, 26) };
+            helpButton = AddButton(0, HelpButton_Click);
+            changeGraphTitleButton = AddButton(1, ChangeGraphTitleButton_Click);
+            exportButton = AddButton(2, ExportButton_Click);
+            printButton = AddButton(3, PrintButton_Click);
+            resetButton = AddButton(4, ResetButton_Click);
+            resetButton.Enabled = false;
+            refreshButton = AddButton(5, RefreshButton_Click);
             graphPanel.Paint += GraphPanel_Paint;
             mapTypeComboBox.SelectedIndexChanged += MapTypeComboBox_SelectedIndexChanged;
-            helpButton.Click += HelpButton_Click;
-            changeGraphTitleButton.Click += ChangeGraphTitleButton_Click;
-            exportButton.Click += ExportButton_Click;
-            printButton.Click += PrintButton_Click;
-            resetButton.Click += ResetButton_Click;
-            refreshButton.Click += RefreshButton_Click;
             monitorGroupBox.Controls.Add(monitorGrid);
-            Controls.AddRange(new Control[] { pictureBox, titleLabel, subtitleLabel, mapTypeLabel, mapTypeComboBox, graphTitleLabel, graphPanel, monitorGroupBox,
-                helpButton, changeGraphTitleButton, exportButton, printButton, resetButton, refreshButton });
+            Controls.AddRange(new Control[] { pictureBox, titleLabel, subtitleLabel, mapTypeLabel, mapTypeComboBox, graphTitleLabel, graphPanel, monitorGroupBox });
             Size = new Size(836, 484);
+        }
+
+        private Button AddButton(int index, EventHandler click)
+        {
+            var button = new Button { Bounds = new Rectangle(12 + index * 137, 445, 125, 26) };
+            button.Click += click;
+            Controls.Add(button);
+            return button;
         }
     }
 }
