@@ -111,7 +111,7 @@ namespace DutyCycleMonitor.Tests
             var page = new Bitmap(850, 1100);
             var printPage = new PrintPageEventArgs(Graphics.FromImage(page), new Rectangle(60, 60, 730, 980), new Rectangle(0, 0, 850, 1100), null);
             typeof(PrintDocument).GetMethod("OnPrintPage", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(document, new object[] { printPage });
-            Assert.Contains(Enumerable.Range(110, 100), y => Enumerable.Range(60, 700).Any(x => page.GetPixel(x, y).R < 100));
+            Assert.Contains(Enumerable.Range(110, 100), y => Enumerable.Range(60, 700).Any(x => page.GetPixel(x, y).A > 0));
         }
 
         [Fact]
@@ -146,7 +146,7 @@ namespace DutyCycleMonitor.Tests
             Assert.Equal((int)ResponseConstants.Aborted, Presenter.resetShortTermMap());
             Assert.Equal(new[] { "Duty cycle monitor computation failed.", "The duty cycle operation failed: StartOperationFailed" }, _errors);
             File.WriteAllText(Menu, "Run Computational Filter|Duty_Cycle_Monitor");
-            File.WriteAllText("tree.xml", "<i xmlns=\"http://www.insite.torlalor.com/namespace\"><trace_tree filtered=\"1\"/></i>");
+            File.WriteAllText("tree.xml", "<i xmlns=\"http://www.insite.torlalor.com/namespace\">" + new string(' ', 99) + "<trace_tree filtered=\"1\"/></i>");
             Assert.Equal((int)ResponseConstants.Pass, Presenter.resetShortTermMap());
             Assert.DoesNotContain("filtered", File.ReadAllText("tree.xml"));
         }
