@@ -173,16 +173,16 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
             }
             catch (Exception ex)
             {
-                FeatureError error1 = new FeatureError("Duty cycle monitor computation failed.", "Duty cycle monitor computation failed.", ex,
+                FeatureError error = new FeatureError("Duty cycle monitor computation failed.", "Duty cycle monitor computation failed.", ex,
                    ErrorTypeConstants.ErrorTypeRuntime, ErrorClassificationTypeConstants.ErrorClassificationTypeApplication, FacilityTypeConstants.FacilityTypeFeature);// Exception
-                ReceivingError(error1);
+                ReceivingError(error);
                 return;
             }
 
 
             bool treeFiltered = false;
             IntPtr handle;
-            int num;
+            int result;
 
             // Determine if a tree filter is currently applied, it is not possible to run a computational button when a filter is on
             treeFiltered = CheckTreeFiltering();
@@ -204,7 +204,7 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
             {
                 // Ask for abort
                 handle = (IntPtr)TraceHndl.MainFormHandle();
-                NativeFunctions.MessageBox(handle, "A trace is currently in progress.", "Trace", 0, out num);
+                NativeFunctions.MessageBox(handle, "A trace is currently in progress.", "Trace", 0, out result);
                 responseCode = (int)ResponseConstants.Aborted;
                 return;
             }
@@ -330,8 +330,7 @@ namespace Torlalor.INSITE.DutyCycleMonitor_Ver_2
         /// </summary>
         public List<string> Read_DCM_Axis(string parameterId)
         {
-            List<string> regdata = InSite_Util_Common_S8STFM.ReadWriteCommonRegistrysUtil.ReadKeyFromClassicRegistry(parameterId);
-            return regdata;
+            return InSite_Util_Common_S8STFM.ReadWriteCommonRegistrysUtil.ReadKeyFromClassicRegistry(parameterId);
         }
         #region IConnectionLostEvents Members
 
